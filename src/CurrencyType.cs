@@ -1,0 +1,14 @@
+using UnityEngine;
+
+using Galletec;
+
+/// <summary>
+/// Values are implicit from 0, so reordering changes their integer values.
+/// </summary>
+public enum CurrencyType
+{
+	Gold,
+	Crystals,
+	RealMoney,
+	SlotTokens
+}

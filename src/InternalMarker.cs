@@ -1,0 +1,9 @@
+/// <summary>
+/// Has no state or behavior of its own.
+/// </summary>
+internal class InternalMarker
+{
+	public InternalMarker()
+	{
+	}
+}

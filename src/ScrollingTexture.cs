@@ -1,0 +1,63 @@
+using UnityEngine;
+
+public class ScrollingTexture : MonoBehaviour {
+
+    private Mesh mesh;
+    public float TileCount = 10.0f;
+    float xPos;
+    float yPos; 
+	
+	public float xSpeed = 1.0f;
+	public float ySpeed = 1.0f;
+	
+	public bool autoScroll = true;
+    
+    
+
+    float timeSinceStart = 0.0f;
+    public bool wavingY = true;
+
+
+    void Start()
+    {
+        mesh = GetComponent<MeshFilter>().mesh;
+        
+    }
+
+    
+    void LateUpdate()
+    {
+
+        float u1 = xPos;
+        float u2 = xPos + TileCount;
+        float v1, v2;
+        if(wavingY)
+        {
+            timeSinceStart += Time.deltaTime;
+
+            v1 = Mathf.Cos(timeSinceStart * ySpeed);
+            v2 = Mathf.Cos(timeSinceStart * ySpeed) + TileCount;
+        }
+        else
+        {
+            v1 = yPos;
+            v2 = yPos + TileCount;
+
+        }
+
+        Vector2[] uvs = mesh.uv;
+        uvs[0] = new Vector2(u2, v1);
+        uvs[1] = new Vector2(u1, v2);
+        uvs[2] = new Vector2(u2, v2);
+        uvs[3] = new Vector2(u1, v1);
+
+        mesh.uv = uvs;
+		
+		if(autoScroll){
+			
+		    xPos += xSpeed * Time.deltaTime; 
+		    yPos += ySpeed * Time.deltaTime;
+			
+		}
+    }
+}
