@@ -2,13 +2,16 @@ using UnityEngine;
 
 using Galletec;
 
-/// <summary>
-/// Values are implicit from 0, so reordering changes their integer values.
-/// </summary>
-public enum CurrencyType
+namespace Galletec
 {
-	Gold,
-	Crystals,
-	RealMoney,
-	SlotTokens
+	/// <summary>
+	/// Values are implicit from 0, so reordering changes their integer values.
+	/// </summary>
+	public enum CurrencyType
+	{
+		Gold,
+		Crystals,
+		RealMoney,
+		SlotTokens
+	}
 }

@@ -10,9 +10,9 @@ public class DriverList : MonoBehaviour {
 	public DriverStats[] driverStats;
 	UIScrollList list;
 	CarStats carSelected;
-	public ZALLELOR_ShowHideElement myShowHide;
-	public ZALLELOR_ShowHideElement[] buttonsShowHide;
-	public ZALLELOR_ShowHideElement alertWindowShowHide;
+	public PST_ShowHideElement myShowHide;
+	public PST_ShowHideElement[] buttonsShowHide;
+	public PST_ShowHideElement alertWindowShowHide;
 	public SpriteText alertText;
 	public GameObject alertConfirmButton;
 	public Renderer bigDriverIcon;
@@ -20,7 +20,7 @@ public class DriverList : MonoBehaviour {
 	public Material crystalMaterial;
 	public Material coinMaterial;
 	public AudioSource negativeSound;
-	public ZALLELOR_ShowHideElement coinAndCrystalShowHide;
+	public PST_ShowHideElement coinAndCrystalShowHide;
 	int alertDriverID;
 	// Use this for initialization
 	void Start () 

@@ -178,6 +178,8 @@ public class StoreList : MonoBehaviour {
             GlobalGame.PlayerGold -= storeItems[alertStoreItemID].price;
         }
 
+        PurchaseSuccessful(storeItems[alertStoreItemID].productIdentifier);
+
         alertWindowShowHide.Hide();
 
         GlobalGame.SaveGame();

@@ -1,0 +1,9 @@
+/// <summary>
+/// Indexes GlobalGame.PlayerPowerups.
+/// </summary>
+public enum PowerupType
+{
+	Magnet,
+	SpeedBoost,
+	DoubleCoins
+}
