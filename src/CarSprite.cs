@@ -70,7 +70,7 @@ public class CarSprite : MonoBehaviour {
 			// The rotation is reset every frame, so only the texture shows the turn.
 			myTransform.rotation = lockedRotation;
 			Vector3 delta = frontWheel.position - backWheel.position;
-			float angle = Mathf.Atan2(delta.y, delta.z)*180f/3.141592f;
+			float angle = Mathf.Atan2(delta.y, delta.z)*180f/Mathf.PI;
 			int f;
 			if(angle>0)
 			{

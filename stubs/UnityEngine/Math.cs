@@ -116,6 +116,8 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float PI = (float)System.Math.PI;
+
 		public static float Abs(float f)
 		{
 			return System.Math.Abs(f);
