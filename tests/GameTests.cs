@@ -110,7 +110,7 @@ public class GameTests
 		Host host = Host.Build(Prefs(""), 1024, 768);
 		host.car.frameCount = 36;
 		host.car.useAltFrames = false;
-		while (!host.car.updating)
+		for (int i = 0; i < 80; i++)
 		{
 			Engine.Frame();
 		}
