@@ -25,6 +25,15 @@ public class GameTests
 		return host;
 	}
 
+	/// <summary>Starts, opens the store and taps one of its items.</summary>
+	static Host TapStoreItem(string file, string item)
+	{
+		Host host = Start(file);
+		host.Run("tap Store");
+		host.Run("tap " + item);
+		return host;
+	}
+
 	static List<PerlinTrackGenerator> Chunks()
 	{
 		List<PerlinTrackGenerator> chunks = Host.All<PerlinTrackGenerator>();
@@ -239,17 +248,11 @@ public class GameTests
 	public void StoreSellsForCoinsAndHeartTokens()
 	{
 		string file = Prefs("PlayerGold=250;PlayerCrystals=2");
-		Host host = Start(file);
-		host.Run("tap Store");
-		host.Run("tap item0");
-		host.Run("tap Confirm");
+		TapStoreItem(file, "item0").Run("tap Confirm");
 		Assert.Equal(0, GlobalGame.PlayerCrystals);
 		Assert.Equal(500, GlobalGame.PlayerGold);
 		Assert.Contains("PlayerGold=500", File.ReadAllText(file));
-		host = Start(file);
-		host.Run("tap Store");
-		host.Run("tap item1");
-		host.Run("tap Confirm");
+		TapStoreItem(file, "item1").Run("tap Confirm");
 		Assert.Equal(3, GlobalGame.PlayerCrystals);
 		Assert.Equal(300, GlobalGame.PlayerGold);
 	}
@@ -257,9 +260,7 @@ public class GameTests
 	[Fact]
 	public void StoreSaysWhenThereIsTooLittle()
 	{
-		Host host = Start(Prefs("PlayerGold=99"));
-		host.Run("tap Store");
-		host.Run("tap item2");
+		Host host = TapStoreItem(Prefs("PlayerGold=99"), "item2");
 		Assert.Equal("Unlocking Slot Token costs 100 coins. You don't have enough!", host.storeList.alertText.Text);
 		Assert.Contains("Confirm is hidden", host.Run("tap Confirm"));
 		Assert.Equal(0, GlobalGame.PlayerSlotMachineTokens);
@@ -268,9 +269,7 @@ public class GameTests
 	[Fact]
 	public void StoreRealMoneyPurchaseFailsWithTheBillingsDefaultAnswer()
 	{
-		Host host = Start(Prefs(""));
-		host.Run("tap Store");
-		host.Run("tap item3");
+		Host host = TapStoreItem(Prefs(""), "item3");
 		Assert.Equal("Communicating...", host.storeList.alertText.Text);
 		Assert.False(host.storeList.alertCancelButton.activeSelf);
 		host.Run("wait 0.02");
@@ -283,13 +282,10 @@ public class GameTests
 	public void StoreCreditsAnApprovedRealMoneyPurchaseUnderItsLowerCasedProduct()
 	{
 		string file = Prefs("");
-		Host host = Start(file);
 		GoogleIAB.approvePurchases = true;
 		try
 		{
-			host.Run("tap Store");
-			host.Run("tap item3");
-			host.Run("wait 0.02");
+			TapStoreItem(file, "item3").Run("wait 0.02");
 		}
 		finally
 		{

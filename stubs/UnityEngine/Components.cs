@@ -112,11 +112,12 @@ namespace UnityEngine
 					continue;
 				}
 				Mesh mesh = go.GetComponent<MeshFilter>().mesh;
+				Vector3 offset = go.transform.position;
 				for (int i = 0; i + 2 < mesh.triangles.Length; i += 3)
 				{
-					Vector3 a = mesh.vertices[mesh.triangles[i]] + go.transform.position;
-					Vector3 edge1 = mesh.vertices[mesh.triangles[i + 1]] + go.transform.position - a;
-					Vector3 edge2 = mesh.vertices[mesh.triangles[i + 2]] + go.transform.position - a;
+					Vector3 a = mesh.vertices[mesh.triangles[i]] + offset;
+					Vector3 edge1 = mesh.vertices[mesh.triangles[i + 1]] + offset - a;
+					Vector3 edge2 = mesh.vertices[mesh.triangles[i + 2]] + offset - a;
 					Vector3 p = Vector3.Cross(direction, edge2);
 					float det = Vector3.Dot(edge1, p);
 					if (Mathf.Abs(det) < 1e-9f)
