@@ -36,16 +36,19 @@ public class PerlinTrackGenerator : MonoBehaviour
 
         //Generate walls
 
-        sideWall = new GameObject();
+        if (!sideWall)
+        {
+            sideWall = new GameObject();
 
-        //Set the position.
-        sideWall.transform.position = transform.position;
+            //Set the position.
+            sideWall.transform.position = transform.position;
         
-        //Add a mesh filter and renderer, set the material, and get a reference to the mesh filter.
-        sideWallMeshFilter = sideWall.AddComponent<MeshFilter>();
+            //Add a mesh filter and renderer, set the material, and get a reference to the mesh filter.
+            sideWallMeshFilter = sideWall.AddComponent<MeshFilter>();
 
-        sideWall.AddComponent<MeshRenderer>();
-        sideWall.renderer.material = sideMaterial;
+            sideWall.AddComponent<MeshRenderer>();
+            sideWall.renderer.material = sideMaterial;
+        }
 
         List<Vector4> cTangents = new List<Vector4>();
         List<Vector3> vertices = new List<Vector3>();

@@ -122,8 +122,8 @@ public class RandomLineOfTracks : MonoBehaviour {
                 //then we store where we should spawn the next object
                 //last object in chain
 
-                //first set the position of the last object.
-                lastSpawnPosition = transform.position + new Vector3(0, 0, (tileZ) * trackLength);
+                //first set where the last object ends.
+                lastSpawnPosition = transform.position + new Vector3(0, 0, (tileZ + 1) * trackLength);
             }
 
         }

@@ -192,6 +192,7 @@ public class StoreList : MonoBehaviour {
     {
         list.ClearList(true);
         PopulateList();
+        AndroidProductsReceived();
     }
     public void Show()
     {

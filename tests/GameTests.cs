@@ -248,11 +248,13 @@ public class GameTests
 	public void StoreSellsForCoinsAndHeartTokens()
 	{
 		string file = Prefs("PlayerGold=250;PlayerCrystals=2");
-		TapStoreItem(file, "item0").Run("tap Confirm");
+		Host host = TapStoreItem(file, "item0");
+		host.Run("tap Confirm");
 		Assert.Equal(0, GlobalGame.PlayerCrystals);
 		Assert.Equal(500, GlobalGame.PlayerGold);
 		Assert.Contains("PlayerGold=500", File.ReadAllText(file));
-		TapStoreItem(file, "item1").Run("tap Confirm");
+		host.Run("tap item1");
+		host.Run("tap Confirm");
 		Assert.Equal(3, GlobalGame.PlayerCrystals);
 		Assert.Equal(300, GlobalGame.PlayerGold);
 	}
