@@ -12,7 +12,7 @@ public static class VoxelTangent
 
 	public static void SetScale(Vector3 size)
 	{
-		VoxelTangent.sizeScale=size;
+		sizeScale=size;
 	}
 	/// <summary>
 	/// Scaling an axis direction and then normalizing only keeps or flips its sign, e.g. size
@@ -25,51 +25,37 @@ public static class VoxelTangent
 		{			
 			case CardinalTangent.Forward:
 			{
-				Vector3 v1= new Vector3(0,0,0);
-				Vector3 v2= new Vector3(0,0,1);
-				Vector3 v = Vector3.Scale(sizeScale,v2-v1).normalized;
+				Vector3 v = Vector3.Scale(sizeScale,Vector3.forward).normalized;
 				return new Vector4(v.x, v.y, v.z, -1f);
 			}
 			case CardinalTangent.Back:
 			{
-				Vector3 v1= new Vector3(0,0,0);
-				Vector3 v2= new Vector3(0,0,-1);
-				Vector3 v = Vector3.Scale(sizeScale,v2-v1).normalized;
+				Vector3 v = Vector3.Scale(sizeScale,Vector3.back).normalized;
 				return new Vector4(v.x, v.y, v.z, -1f);
 			}
 			case CardinalTangent.Up:
 			{
-				Vector3 v1= new Vector3(0,0,0);
-				Vector3 v2= new Vector3(0,1,0);
-				Vector3 v = Vector3.Scale(sizeScale,v2-v1).normalized;
+				Vector3 v = Vector3.Scale(sizeScale,Vector3.up).normalized;
 				return new Vector4(v.x, v.y, v.z, -1f);
 			}
 			case CardinalTangent.Down:
 			{
-				Vector3 v1= new Vector3(0,0,0);
-				Vector3 v2= new Vector3(0,-1,0);
-				Vector3 v = Vector3.Scale(sizeScale,v2-v1).normalized;
+				Vector3 v = Vector3.Scale(sizeScale,Vector3.down).normalized;
 				return new Vector4(v.x, v.y, v.z, -1f);
 			}
 			case CardinalTangent.Left:
 			{
-				Vector3 v1= new Vector3(0,0,0);
-				Vector3 v2= new Vector3(-1,0,0);
-				Vector3 v = Vector3.Scale(sizeScale,v2-v1).normalized;
+				Vector3 v = Vector3.Scale(sizeScale,Vector3.left).normalized;
 				return new Vector4(v.x, v.y, v.z, -1f);
 			}
 			case CardinalTangent.Right:
 			{
-				Vector3 v1= new Vector3(0,0,0);
-				Vector3 v2= new Vector3(1,0,0);
-				Vector3 v = Vector3.Scale(sizeScale,v2-v1).normalized;
+				Vector3 v = Vector3.Scale(sizeScale,Vector3.right).normalized;
 				return new Vector4(v.x, v.y, v.z, -1f);
 			}
 		}
 		{
-			Vector3 v1= new Vector3(0,0,0);
-			Vector3 v2= new Vector3(0,1,0);
-			Vector3 v = Vector3.Scale(sizeScale,v2-v1).normalized;
+			Vector3 v = Vector3.Scale(sizeScale,Vector3.up).normalized;
 			return new Vector4(v.x, v.y, v.z, -1f);
 		}
 	}	

@@ -36,6 +36,11 @@ namespace UnityEngine
 
 		public static readonly Vector3 zero = new Vector3(0, 0, 0);
 		public static readonly Vector3 up = new Vector3(0, 1, 0);
+		public static readonly Vector3 down = new Vector3(0, -1, 0);
+		public static readonly Vector3 left = new Vector3(-1, 0, 0);
+		public static readonly Vector3 right = new Vector3(1, 0, 0);
+		public static readonly Vector3 forward = new Vector3(0, 0, 1);
+		public static readonly Vector3 back = new Vector3(0, 0, -1);
 
 		public static Vector3 operator +(Vector3 a, Vector3 b)
 		{
