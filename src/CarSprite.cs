@@ -36,7 +36,6 @@ public class CarSprite : MonoBehaviour {
 	
 	IEnumerator LoadImages()
 	{
-		int f = 0;
 		frames = new Texture2D[frameCount];
 		if(useAltFrames)
 		{
@@ -47,16 +46,15 @@ public class CarSprite : MonoBehaviour {
 			// The path is folder/prefix plus a four-digit index: i = 7 loads "…/prefix0007".
 			// Yielding after each image spreads loading over frames, and each image reports to the
 			// loader.
-			frames[f] = Resources.Load(folderName + "/" + imagePathPrefix + i.ToString("D4")) as Texture2D;
+			frames[i] = Resources.Load(folderName + "/" + imagePathPrefix + i.ToString("D4")) as Texture2D;
 			loadHandler.imageLoaded();
 			yield return null;
 			if(useAltFrames)
 			{
-				altframes[f] = Resources.Load(folderName + "Alt/" + imagePathPrefix + i.ToString("D4")) as Texture2D;
+				altframes[i] = Resources.Load(folderName + "Alt/" + imagePathPrefix + i.ToString("D4")) as Texture2D;
 				loadHandler.imageLoaded();
 				yield return null;
 			}
-			f++;
 		}
 		
 		updating = true;
@@ -84,7 +82,7 @@ public class CarSprite : MonoBehaviour {
 			}
 			else
 			{
-				f = (int)(0f + -angle/360f*frameMax);
+				f = (int)(-angle/360f*frameMax);
 			}
 			
 			if(useAltFrames)
