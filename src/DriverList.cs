@@ -28,7 +28,7 @@ public class DriverList : MonoBehaviour {
 		list = GetComponent<UIScrollList>();
 		// Matched within 0.06. 1024x768 (1.333) gets width 28 and 1920x1080 (1.778) gets 36. Other
 		// aspects keep the prefab's viewable area.
-		float aspect = (float)Screen.width/(float)Screen.height;
+		float aspect = (float)Screen.width/Screen.height;
 		
 		if(approximatelyEqual(aspect, 1.5f))
 		{
