@@ -138,9 +138,9 @@ public class RandomLineOfTracks : MonoBehaviour {
 
         if (Physics.Raycast(startPoint.position, -Vector3.up, out RHIT))
         {
-            Vector3 newTransform = RHIT.point;
-            newTransform += new Vector3(0, 1, 0);
-            carToPutAtStartPoint.position = newTransform;
+            Vector3 newPosition = RHIT.point;
+            newPosition += new Vector3(0, 1, 0);
+            carToPutAtStartPoint.position = newPosition;
         }
         else
         {
@@ -176,9 +176,9 @@ public class RandomLineOfTracks : MonoBehaviour {
 
                 if (Physics.Raycast(new Vector3(startPoint.position.x, 5000, z), -Vector3.up, out RHIT))
                 {
-                    Vector3 newTransform = RHIT.point;
-                    newTransform += new Vector3(0, 1.5f, 0);
-                    Instantiate(cratePrefab, newTransform, cratePrefab.transform.rotation);
+                    Vector3 newPosition = RHIT.point;
+                    newPosition += new Vector3(0, 1.5f, 0);
+                    Instantiate(cratePrefab, newPosition, cratePrefab.transform.rotation);
 
                 }
 
@@ -193,9 +193,9 @@ public class RandomLineOfTracks : MonoBehaviour {
 
                     if (Physics.Raycast(new Vector3(startPoint.position.x, 5000, z), -Vector3.up, out RHIT))
                     {
-                        Vector3 newTransform = RHIT.point;
-                        newTransform += new Vector3(0, 1.0f, 0);
-                        Instantiate(pickupPrefabs[rand], newTransform, pickupPrefabs[rand].transform.rotation);
+                        Vector3 newPosition = RHIT.point;
+                        newPosition += new Vector3(0, 1.0f, 0);
+                        Instantiate(pickupPrefabs[rand], newPosition, pickupPrefabs[rand].transform.rotation);
                     }
 
                     z += 4;
